@@ -156,7 +156,7 @@ public class Furniture : RTSEntity
         if (durability <= 0)
         {
             int i;
-            for (i = 0; i < troops; i++)
+            for (i = troops; i > 0; i--)
             {
                 UngarrisonUnit();
                 
