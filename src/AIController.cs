@@ -203,7 +203,7 @@ public class AIController : MonoBehaviour
                     // added with.
                     reserved.TryGetValue(j, out res);
 
-                    int currSend = Mathf.Max(res, toSend);
+                    int currSend = Mathf.Min(res, toSend);
 
                     SendTroops(myFurniture[j], enemyFurniture[sortedEnemy[i].Key], currSend);
                     toSend -= currSend;

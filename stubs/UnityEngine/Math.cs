@@ -150,11 +150,6 @@ public static class Mathf
         return Math.Min(a, b);
     }
 
-    public static int Max(int a, int b)
-    {
-        return Math.Max(a, b);
-    }
-
     public static float Clamp(float value, float min, float max)
     {
         return Math.Min(Math.Max(value, min), max);

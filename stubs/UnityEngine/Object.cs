@@ -119,30 +119,12 @@ public class GameObject : Object
 
     public T GetComponent<T>()
     {
-        int i;
-        for (i = 0; i < components.Count; i++)
-        {
-            if (components[i] is T)
-            {
-                return (T)(object)components[i];
-            }
-        }
-        return default(T);
+        return (T)(object)components.Find(delegate (Component component) { return component is T; });
     }
 
     public T[] GetComponentsInChildren<T>(bool includeInactive)
     {
         List<T> found = new List<T>();
-        Collect(found, includeInactive);
-        return found.ToArray();
-    }
-
-    void Collect<T>(List<T> found, bool includeInactive)
-    {
-        if (!active && !includeInactive)
-        {
-            return;
-        }
         int i;
         for (i = 0; i < components.Count; i++)
         {
@@ -153,21 +135,14 @@ public class GameObject : Object
         }
         for (i = 0; i < transform.children.Count; i++)
         {
-            transform.children[i].gameObject.Collect(found, includeInactive);
+            found.AddRange(transform.children[i].gameObject.GetComponentsInChildren<T>(includeInactive));
         }
+        return found.ToArray();
     }
 
     public static GameObject Find(string name)
     {
-        int i;
-        for (i = 0; i < Engine.objects.Count; i++)
-        {
-            if (Engine.objects[i].name == name && Engine.objects[i].activeInHierarchy)
-            {
-                return Engine.objects[i];
-            }
-        }
-        return null;
+        return Engine.objects.Find(delegate (GameObject go) { return go.name == name && go.activeInHierarchy; });
     }
 
     public static GameObject[] FindGameObjectsWithTag(string tag)
