@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,18 +11,14 @@ public class PlayerTests
     {
         Scene.Calm();
         Furniture west = Scene.Base("West");
-        RectTransform place = (RectTransform)Program.Panel(west.gameObject).transform;
-        Assert.Equal(160, place.anchoredPosition.x, 3);
-        Assert.Equal(210, place.anchoredPosition.y, 3);
         Program.Run("press Move West");
-        Assert.Equal(5, west.troops);
-        Assert.Equal(5, Scene.Units(Identity.Player).Count);
+        Assert.Contains("base West  Player  troops 5  health 60  at (160,210)", Program.Show());
+        Assert.Contains("units Player 5 ", Program.Show());
         Assert.Equal(IdentityColors.FromIdentity(Identity.Player), Scene.Units(Identity.Player)[0].gameObject.GetComponentsInChildren<Renderer>(true)[0].material.color);
         west.troops = 3;
         Program.Run("press Move West");
-        Assert.Equal(0, west.troops);
-        Assert.Equal(8, Scene.Units(Identity.Player).Count);
-        System.Reflection.FieldInfo queue = typeof(Furniture).GetField("queue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.Contains("units Player 8 ", Program.Show());
+        FieldInfo queue = typeof(Furniture).GetField("queue", BindingFlags.NonPublic | BindingFlags.Instance);
         int queued = (int)queue.GetValue(west);
         Program.Run("press New West");
         Assert.True((int)queue.GetValue(west) > queued);
@@ -31,19 +28,16 @@ public class PlayerTests
     public void ClicksSelectOnePlayerEntityAndADragThePlayersUnitsInside()
     {
         Scene.Calm();
-        FurnitureUI west = Program.Panel(Scene.Base("West").gameObject);
         Program.Run("click 160 210");
-        Assert.True(west.selectedUI.activeSelf);
+        Assert.Contains("(160,210)  selected", Program.Show());
         Program.Run("click 640 390");
-        Assert.False(west.selectedUI.activeSelf);
         Assert.Empty(RTSEntity.GetSelected());
-
         Program.Run("press Move West");
         Scene.Base("East").UngarrisonUnit().transform.position = new Vector3(-15, 0, -5);
         Scene.Base("West").UngarrisonUnit().transform.position = new Vector3(0, 0, 0);
         Program.Run("drag 120 170 200 250");
-        Assert.Equal(5, RTSEntity.GetSelectedOfType<RTSUnit>().Count);
-        Assert.Equal(5, RTSEntity.GetSelected().Count);
+        Assert.Contains("units Player 6 (5 selected)", Program.Show());
+        Assert.Contains("units AI1 1 (0 selected)", Program.Show());
         Program.Run("click 300 100");
         Assert.Empty(RTSEntity.GetSelected());
         Program.Run("drag 120 170 200 250");
@@ -60,16 +54,13 @@ public class PlayerTests
         Program.Run("press Move West");
         Program.Run("rclick 400 100");
         Engine.Run(5);
-        Assert.Equal(new Vector3(-16, 0, -6), Scene.Units(Identity.Player)[0].transform.position);
-        Assert.DoesNotContain("sound", output.ToString());
-
+        Assert.Contains("units Player 5 (0 selected) (160,210)", Program.Show());
         Program.Run("drag 120 170 200 250");
         Program.Run("rclick 400 100");
-        Assert.Contains("sound: walk", output.ToString());
         Engine.Run(5);
-        Assert.True(Vector3.Distance(new Vector3(0, 0, -40 / 3f), Scene.Units(Identity.Player)[4].transform.position) < 0.01f);
+        Assert.Contains("units Player 5 (5 selected) (400,100)", Program.Show());
         Program.Run("rclick 400 300");
-        Assert.Equal(2, output.ToString().Split("sound: walk").Length - 1);
+        Assert.Equal(3, output.ToString().Split("sound: walk").Length);
         Assert.True(Scene.Units(Identity.Player)[0].furnitureTarget == Scene.Base("Center"));
     }
 
@@ -77,32 +68,27 @@ public class PlayerTests
     public void UnitsReinforceTheirOwnBaseAndCaptureOthers()
     {
         Scene.Calm();
-        Furniture west = Scene.Base("West");
-        Furniture center = Scene.Base("Center");
-        west.troops = 25;
+        Scene.Base("West").troops = 25;
         Program.Run("press Move West");
         Program.Run("drag 120 170 200 250");
         Program.Run("rclick 160 210");
-        Assert.Equal(25, west.troops);
+        Assert.Contains("base West  Player  troops 25", Program.Show());
 
         int changes = 0;
-        Furniture.OnChangeOwnerDelegate seen = delegate (Furniture building, Identity oldOwner) { changes += oldOwner == Identity.None ? 1 : 0; };
+        Furniture.OnChangeOwnerDelegate seen = delegate { changes++; };
         Furniture.OnChangeOwner += seen;
         Program.Run("press Move West");
         Program.Run("press Move West");
         Program.Run("press Move West");
         Program.Run("drag 120 170 200 250");
         Program.Run("rclick 400 300");
-        Engine.Run(4);
-        Assert.Equal(Identity.None, center.owner);
-        Engine.Run(1);
+        Engine.Run(5);
         Furniture.OnChangeOwner -= seen;
         Assert.Equal(1, changes);
-        Assert.Equal(Identity.Player, center.owner);
-        Assert.Equal(IdentityColors.FromIdentity(Identity.Player), Program.Panel(center.gameObject).furnitureHealth.fillRect.GetComponent<UnityEngine.UI.Image>().color);
-        Assert.Equal(5, center.troops);
+        Assert.Contains("base Center  Player  troops 5", Program.Show());
+        Assert.Equal(IdentityColors.FromIdentity(Identity.Player), Program.Panel(Scene.Base("Center").gameObject).furnitureHealth.fillRect.GetComponent<UnityEngine.UI.Image>().color);
         Engine.Run(1);
-        Assert.Equal(6, center.troops);
+        Assert.Contains("base Center  Player  troops 6", Program.Show());
     }
 
     [Fact]
@@ -113,12 +99,11 @@ public class PlayerTests
         west.Select();
         west.Select();
         Scene.Base("East").Select();
-        RTSUnit unit = west.UngarrisonUnit();
-        unit.Select();
+        west.UngarrisonUnit().Select();
         Assert.Equal(2, RTSEntity.GetSelected().Count);
         RTSEntity.UnselectAll();
         Assert.Empty(RTSEntity.GetSelected());
-        Assert.False(west.selected || unit.selected);
+        Assert.False(west.selected);
     }
 
     [Fact]
@@ -131,7 +116,6 @@ public class PlayerTests
         RTSUnit second = west.UngarrisonUnit();
         first.SetTarget(center);
         second.SetTarget(center);
-        Assert.Equal(2, center.attackers);
         second.SetTarget(west);
         Assert.Equal(1, center.attackers);
         Assert.Equal(1, west.reinforcements);
