@@ -12,7 +12,7 @@ public static class Program
 {
     public static void Main()
     {
-        Start("Level1");
+        Start("Menu");
         Console.Write(Show());
         string line;
         while (!Engine.quit && (line = Console.ReadLine()) != null && line.Trim() != "quit")

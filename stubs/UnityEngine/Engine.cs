@@ -105,9 +105,11 @@ public static class Engine
                 loading = operations[i].scene;
             }
         }
+        // The new scene's first frame runs before anything shows.
         if (loading != null)
         {
             Load(loading);
+            Frame();
         }
     }
 
