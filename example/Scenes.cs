@@ -24,13 +24,14 @@ public static class Scenes
         Prefabs();
         LoadLevel(Box("Play", new Vector3(0, 2, 3), new Vector3(6, 1, 2)));
         Box("Exit", new Vector3(0, 2, -3), new Vector3(6, 1, 2), typeof(MenuButtonExit));
-        Base("West", Identity.AI1, new Vector3(-16, 0, 0), null);
-        Base("East", Identity.AI2, new Vector3(16, 0, 0), null);
+        Base("West", Identity.AI1, 13, new Vector3(-16, 0, 0), null);
+        Base("East", Identity.AI2, 13, new Vector3(16, 0, 0), null);
         AI(Identity.AI1, null);
         AI(Identity.AI2, null);
     }
 
-    // Bases of Player, AI1, AI2 and none at the places given, in that order.
+    // Bases of Player, AI1, AI2 and none at the places given, in that order. The AI sides start
+    // stronger, so that they turn on the player's base once they have taken the unowned one.
     static void Level(string scene, string[] names, params Vector3[] places)
     {
         MainController main = new GameObject("MainController", typeof(MainController)).GetComponent<MainController>();
@@ -80,10 +81,11 @@ public static class Scenes
         Engine.MakePrefab(panel);
 
         Identity[] owners = { Identity.Player, Identity.AI1, Identity.AI2, Identity.None };
+        int[] troops = { 10, 13, 13, 10 };
         int i;
         for (i = 0; i < owners.Length; i++)
         {
-            Base(names[i], owners[i], places[i], panel);
+            Base(names[i], owners[i], troops[i], places[i], panel);
         }
         for (i = (int)Identity.Player; i <= (int)Identity.AI3; i++)
         {
@@ -120,12 +122,12 @@ public static class Scenes
         return box;
     }
 
-    static void Base(string name, Identity owner, Vector3 place, GameObject panel)
+    static void Base(string name, Identity owner, int troops, Vector3 place, GameObject panel)
     {
         Furniture furniture = Box(name, place, new Vector3(3, 2, 3), typeof(Furniture)).GetComponent<Furniture>();
         furniture.owner = owner;
         furniture.maxDurability = 60;
-        furniture.troops = 10;
+        furniture.troops = troops;
         furniture.FurnitureUIPrefab = panel;
         furniture.troopPrefab = troop;
         furniture.destroyParticlePrefab = particle;

@@ -25,11 +25,10 @@ public class AITests
     }
 
     [Fact]
-    public void ThePlayerLosesWithNoBasesAndNoUnits()
+    public void WithNoInputThePlayerLosesOnceItHasNoBasesAndNoUnits()
     {
         Program.Start("Level1");
-        Scene.Base("West").troops = 0;
-        Engine.Run(30);
+        Engine.Run(62);
         Assert.NotNull(GameObject.Find("GameOverUI"));
         Assert.NotNull(GameObject.Find("LoseUI"));
         Assert.Null(GameObject.Find("VictoryUI"));

@@ -9,7 +9,7 @@ public class SceneTests
         Program.Start("Menu");
         Assert.Null(GameObject.Find("Countdown"));
         Program.Run("wait 1");
-        Assert.Equal(11, Scene.Base("West").troops);
+        Assert.Equal(14, Scene.Base("West").troops);
         Program.Run("click 400 345");
         Assert.StartsWith("Level", Engine.activeScene);
         Assert.NotNull(GameObject.Find("Countdown"));

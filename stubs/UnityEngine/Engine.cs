@@ -121,9 +121,11 @@ public static class Engine
             for (j = 0; j < live[i].components.Count && live[i].activeInHierarchy; j++)
             {
                 MonoBehaviour behaviour = live[i].components[j] as MonoBehaviour;
-                // Start once on a component that has not started, the rest only on started ones.
+                // Start once on a component that has not started, the rest only on started ones. An
+                // object that was inactive at the load wakes before its first Start.
                 if (behaviour != null && behaviour.enabled && behaviour.started == (message != "Start"))
                 {
+                    Awake(behaviour);
                     behaviour.started = true;
                     Send(behaviour, message);
                 }

@@ -78,7 +78,6 @@ public struct Vector3
 public struct Quaternion
 {
     float x, y, z;
-    public static Quaternion identity = new Quaternion();
 
     public static Quaternion Euler(float x, float y, float z)
     {
