@@ -1,7 +1,6 @@
 // The start program: it does the host's part. It builds the scenes (Scenes.cs), runs the frames,
 // feeds the mouse and keyboard from the commands typed on standard input and prints the screen.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using UnityEngine;

@@ -70,8 +70,7 @@ public static class Engine
 
     public static void Frame()
     {
-        GameObject[] live = objects.ToArray();
-        Each(live, "Start");
+        Each(Components(typeof(MonoBehaviour)), "Start");
         // OnMouseUp goes to the object under the mouse at both press and release.
         if (Input.buttonDown == 0)
         {
@@ -79,9 +78,9 @@ public static class Engine
         }
         if (Input.buttonUp == 0 && pressed != null && UnderMouse() == pressed)
         {
-            Each(new GameObject[] { pressed }, "OnMouseUp");
+            Each(pressed.components, "OnMouseUp");
         }
-        Each(live, "Update");
+        Each(Components(typeof(MonoBehaviour)), "Update");
         Routine[] due = routines.ToArray();
         int i;
         for (i = 0; i < due.Length; i++)
@@ -91,8 +90,8 @@ public static class Engine
                 routines.Remove(due[i]);
             }
         }
-        Each(live, "LateUpdate");
-        Each(live, "OnGUI");
+        Each(Components(typeof(MonoBehaviour)), "LateUpdate");
+        Each(Components(typeof(MonoBehaviour)), "OnGUI");
         DestroyPending();
         Input.buttonDown = -1;
         Input.buttonUp = -1;
@@ -113,22 +112,19 @@ public static class Engine
         }
     }
 
-    static void Each(GameObject[] live, string message)
+    static void Each(List<Component> parts, string message)
     {
-        int i, j;
-        for (i = 0; i < live.Length; i++)
+        int i;
+        for (i = 0; i < parts.Count; i++)
         {
-            for (j = 0; j < live[i].components.Count && live[i].activeInHierarchy; j++)
+            MonoBehaviour behaviour = parts[i] as MonoBehaviour;
+            // Start once on a component that has not started, the rest only on started ones. An
+            // object that was inactive at the load wakes before its first Start.
+            if (behaviour != null && behaviour.enabled && behaviour.started == (message != "Start"))
             {
-                MonoBehaviour behaviour = live[i].components[j] as MonoBehaviour;
-                // Start once on a component that has not started, the rest only on started ones. An
-                // object that was inactive at the load wakes before its first Start.
-                if (behaviour != null && behaviour.enabled && behaviour.started == (message != "Start"))
-                {
-                    Awake(behaviour);
-                    behaviour.started = true;
-                    Send(behaviour, message);
-                }
+                Awake(behaviour);
+                behaviour.started = true;
+                Send(behaviour, message);
             }
         }
     }
