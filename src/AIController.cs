@@ -214,7 +214,7 @@ public class AIController : MonoBehaviour
         }
 
         // Units without a base target are sent to a random own base, or at a random enemy unit
-        // once no base is left.
+        // once no base is left, while one exists.
         for (i = 0; i < myUnits.Count; i++)
         {
             if (myUnits[i].furnitureTarget == null)
@@ -223,7 +223,7 @@ public class AIController : MonoBehaviour
                 if (myFurniture.Count > 0)
                 {
                     myUnits[i].SetTarget(myFurniture[Random.Range(0, myFurniture.Count)]);
-                } else
+                } else if (enemyUnits.Count > 0)
                 {
                     myUnits[i].target = enemyUnits[Random.Range(0, enemyUnits.Count)].gameObject;
                 }

@@ -19,9 +19,8 @@ public class MenuButtonLoad : MonoBehaviour {
                 {
                     current = scene + Random.Range(1, maxRandom + 1);
                 }
-
-                scene = current;
             }
+            scene = current;
 
         }
         SceneManager.LoadScene(scene);
