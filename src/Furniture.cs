@@ -286,7 +286,7 @@ public class Furniture : RTSEntity
         reinforcements++;
     }
 
-    public void RemoveReinformcement()
+    public void RemoveReinforcement()
     {
         reinforcements--;
     }

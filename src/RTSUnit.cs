@@ -37,7 +37,7 @@ public class RTSUnit : RTSEntity
         {
             if (reinforcing)
             {
-                furnitureTarget.RemoveReinformcement();
+                furnitureTarget.RemoveReinforcement();
             }
             else
             {
