@@ -123,7 +123,7 @@ public static class Program
                     count++;
                     selected += unit.selected ? 1 : 0;
                     Vector3 view = Camera.main.WorldToViewportPoint(unit.transform.position);
-                    places += side == Identity.Player ? " " + Point(view.x * UnityEngine.Screen.width, view.y * UnityEngine.Screen.height) : "";
+                    places += side == Identity.Player ? " " + Point(view.x * Screen.width, view.y * Screen.height) : "";
                 }
             }
             if (count > 0)

@@ -6,11 +6,11 @@ using UnityEngine.UI;
 /// </summary>
 public class FurnitureUI : ObjectUI {
 
-    public UnityEngine.UI.Text label;
-    public UnityEngine.UI.Slider furnitureHealth;
-    public UnityEngine.UI.Slider productionQueue;
-    public UnityEngine.UI.Image background;
-    public UnityEngine.GameObject selectedUI;
+    public Text label;
+    public Slider furnitureHealth;
+    public Slider productionQueue;
+    public Image background;
+    public GameObject selectedUI;
 
     public delegate void OnNewUnitButtonClickedDelegate();
     public delegate void OnMoveUnitsButtonClickedDelegate();
